@@ -120,7 +120,7 @@ public static class Program
         var line = new StringBuilder(new string(' ', depth * 2) + g.name);
         if (!g.activeSelf) line.Append(" (inactive)");
         Vector3 s = g.transform.localScale;
-        if (Math.Abs(s.x) < 1e-3 || Math.Abs(s.y) < 1e-3 || Math.Abs(s.z) < 1e-3) line.Append(" (scale " + F(s.x) + "," + F(s.y) + "," + F(s.z) + ")");
+        if (s.x != 1 || s.y != 1 || s.z != 1) line.Append(" (scale " + F(s.x) + "," + F(s.y) + "," + F(s.z) + ")");
         Vector3 p = g.transform.localPosition;
         if (p.x != 0 || p.y != 0) line.Append(" (at " + F(p.x) + "," + F(p.y) + ")");
         string[] scripts = g.GetComponents(typeof(MonoBehaviour)).Select(c => c.GetType().Name).ToArray();

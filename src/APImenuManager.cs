@@ -155,11 +155,10 @@ public class APImenuManager : MonoBehaviour {
 				string skill = N ["user" ] [0] ["skill"];
 				string defend = N["user" ] [0] ["defend"];
 				string strength = N ["user" ] [0] ["strength"];
-				// Each field is read under its own key, but the home draw and lose texts are
-				// filled from the opposite keys.
+				// Each field is read under its own key.
 				string winhome = N  ["result_home" ] [0] ["winhome"];
-				string drawhome = N  ["result_home" ] [0] ["losehome"];
-				string losehome = N    ["result_home" ] [0] ["drawhome"];
+				string drawhome = N  ["result_home" ] [0] ["drawhome"];
+				string losehome = N    ["result_home" ] [0] ["losehome"];
 				string winaway = N    ["result_away" ] [0] ["winaway"];
 				string loseaway = N  ["result_away" ] [0] ["loseaway"];
 				string drawaway = N["result_away" ] [0] ["drawaway"];

@@ -30,7 +30,7 @@ public class CheckVersionTests
         using (var game = new Game())
         {
             string output = game.Offline().Run("wait 2;show;call CheckVersion.ClickRetry;wait 2");
-            Assert.Equal("noInternet", Game.Line(output, "noInternet").Trim());
+            Assert.Equal("noInternet", Game.Line(output, "noInternet"));
             Assert.Equal(2, output.Split("GET http://game-server.example/dramelio/get_version/android").Length - 1);
         }
     }

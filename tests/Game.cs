@@ -63,11 +63,10 @@ public sealed class Game : IDisposable
         }
     }
 
-    /// <summary>The line that show printed for that object.</summary>
+    /// <summary>The first line that show printed for that object, trimmed.</summary>
     public static string Line(string output, string name)
     {
-        string shown = output.Substring(output.LastIndexOf("\nscene ") + 1);
-        return shown.Split('\n').FirstOrDefault(l => l.TrimStart().StartsWith(name + " ") || l.Trim() == name) ?? "";
+        return output.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + " ") || l == name) ?? "";
     }
 
     public void Dispose()

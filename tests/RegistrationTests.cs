@@ -9,7 +9,7 @@ public class RegistrationTests
         {
             string output = game.Run(Form + "call RegisterManager.Submit PanelSuccess;wait 1;show", "1.Registration");
             Assert.Contains("POST http://game-server.example/api/Post_register/post | username=bob | email=bob@example.com | passwd=secret | pic=", output);
-            Assert.Equal("PanelSuccess", Game.Line(output, "PanelSuccess").Trim());
+            Assert.Equal("PanelSuccess", Game.Line(output, "PanelSuccess"));
             Assert.Contains("\"Username\":\"bob\",\"Email\":\"bob@example.com\"", File.ReadAllText(Path.Combine(game.DataDir, "account", "UA.smpn")));
             Assert.Contains("\"id_user\":\"7\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
         }
@@ -37,7 +37,7 @@ public class RegistrationTests
         {
             game.Reply("api/Post_register/post", "{\"kode\":\"0\",\"pesan\":\"username sudah ada\",\"suggestion\":[\"bob12\",\"bob_7\"]}");
             string output = game.Run(Form + "call RegisterManager.Submit PanelSuccess;wait 1;show", "1.Registration");
-            Assert.Equal("PanelPopup", Game.Line(output, "PanelPopup").Trim());
+            Assert.Equal("PanelPopup", Game.Line(output, "PanelPopup"));
             Assert.Contains("Text \"Register Failed\"", Game.Line(output, "TitlePopup"));
             Assert.Contains("Text \"username sudah ada\\n Suggestion name bob12,bob_7\"", Game.Line(output, "messagePopUp"));
             Assert.False(File.Exists(Path.Combine(game.DataDir, "account", "UA.smpn")));
@@ -50,7 +50,7 @@ public class RegistrationTests
         using (var game = new Game())
         {
             string output = game.Offline().Run(Form + "call RegisterManager.Submit PanelSuccess;wait 1;show", "1.Registration");
-            Assert.Equal("PanelPopup", Game.Line(output, "PanelPopup").Trim());
+            Assert.Equal("PanelPopup", Game.Line(output, "PanelPopup"));
             Assert.Contains("(inactive)", Game.Line(output, "PanelSuccess"));
         }
     }
@@ -138,7 +138,7 @@ public class RegistrationTests
         {
             string output = game.Run("wait 0.1;call RegisterManager.SignGoogle PanelGoogle;wait 1;show", "1.Registration");
             Assert.Contains("Text \"Authentication failed.\"", Game.Line(output, "mStatusText"));
-            Assert.Equal("PanelGoogle", Game.Line(output, "PanelGoogle").Trim());
+            Assert.Equal("PanelGoogle", Game.Line(output, "PanelGoogle"));
         }
     }
 
@@ -149,7 +149,7 @@ public class RegistrationTests
         {
             game.Reply("api/get_version/android", "{\"pesan\":\"sukses\",\"version\":{\"code\":\"2.0\"}}");
             string output = game.Run("wait 1;show;call RegisterManager.UpdateApp", "1.Registration");
-            Assert.Equal("UIUpdate", Game.Line(output, "UIUpdate").Trim());
+            Assert.Equal("UIUpdate", Game.Line(output, "UIUpdate"));
             Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=YOUR_APP_ID", output);
         }
     }
