@@ -23,6 +23,7 @@ public class APIAR : MonoBehaviour {
 		} else {
 			_ARManager.datauser.id_user = "1";
 		}
+		StartCoroutine (getDataUser ());
 	}
 	IEnumerator getDataUser(){
 		yield return new WaitForSeconds(0.5f);
