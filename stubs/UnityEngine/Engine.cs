@@ -80,7 +80,11 @@ namespace UnityEngine
             try { return m.Invoke(b, null); }
             catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
         }
-        public static void LogException(Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+        public static void LogException(Exception e)
+        {
+            string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
+            Console.WriteLine(e.GetType().Name + ": " + e.Message + " (" + at + ")");
+        }
 
         /// <summary>An object (and its children) became active in the scene: Awake the first time, then OnEnable.</summary>
         internal static void Enabled(GameObject g)
@@ -194,9 +198,11 @@ namespace UnityEngine
         {
             return !co.owner.destroyed && co.owner.gameObject.activeInHierarchy && !Dying(co.owner.gameObject);
         }
+        /// <summary>Coroutines in the order they were started, except that replies arrive in the order the requests were sent.</summary>
         static void RunCoroutines(bool endOfFrame)
         {
-            foreach (Coroutine co in coroutines.ToList())
+            var order = coroutines.Where(c => !(c.waitingOn is WWW)).Concat(coroutines.Where(c => c.waitingOn is WWW).OrderBy(c => ((WWW)c.waitingOn).sequence));
+            foreach (Coroutine co in order.ToList())
             {
                 if (co.done) continue;
                 if (!Alive(co)) { coroutines.Remove(co); continue; }

@@ -21,6 +21,8 @@ namespace UnityEngine
     {
         readonly byte[] bytes = new byte[0];
         readonly string url;
+        static int requests;
+        internal readonly int sequence = ++requests;
         public string error { get; private set; }
         public bool isDone { get { return true; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
