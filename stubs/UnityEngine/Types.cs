@@ -153,6 +153,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> values;
+        static readonly JsonSerializerOptions readable = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
         static Dictionary<string, JsonElement> Values
         {
@@ -165,8 +166,8 @@ namespace UnityEngine
                 return values;
             }
         }
-        static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
-        public static void Save() { if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values)); }
+        static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value, readable); Save(); }
+        public static void Save() { if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values, readable)); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
