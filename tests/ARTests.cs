@@ -6,7 +6,7 @@ public class ARTests
         using (var game = new Game())
         {
             string output = game.Run("wait 0.2;show img_scan;wait 2.5;show ARManager", "3.AR");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Contains("img_scan (scale 0,0,0)", shows[1]);
             Assert.Contains("imgBlack Image(none, #FFFFFF00)", shows[2]);
             Assert.Equal("img_scan", Game.Line(shows[2], "img_scan"));
@@ -52,7 +52,7 @@ public class ARTests
             string output = game.Run("wait 0.1;call ARManager.SetTypeScan building;call ARManager.Panel_inputCode true;wait 1;show panelInputCode;" +
                 "call ARManager.sumbitCode;show TxtWarning_code;type inputCode QX-77;call ARManager.sumbitCode;wait 1;show TxtWarning_code;" +
                 "call ARManager.Panel_inputCode false;wait 1;show panelInput", "3.AR");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Equal("panelInputCode", Game.Line(shows[1], "panelInputCode"));
             Assert.Contains("Text \"Code Cannot Be Empty !\"", shows[2]);
             Assert.Contains("POST http://game-server.example/dramelio/post_code/building | id_user=1 | code=QX-77", shows[2]);
@@ -67,7 +67,7 @@ public class ARTests
         using (var game = new Game())
         {
             string output = game.Run("wait 0.1;call ARManager.flash;show Bt_flash;call ARManager.flash;show Bt_flash", "3.AR");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Contains("[camera] torch on", shows[0]);
             Assert.Contains("Bt_flash Image(sprite_Flash_off)", shows[1]);
             Assert.Contains("[camera] torch off", shows[1]);

@@ -1,6 +1,5 @@
 public class CollectionTests
 {
-    static string[] Shows(string output) { return output.Split("> show "); }
 
     [Fact]
     public void ViewingLoadsTheFourListsAndCachesThePictures()
@@ -10,7 +9,7 @@ public class CollectionTests
             string output = game.Run("wait 3;show Sceneini;call CollectionManager.coachbut;show Sceneini", "4.MyCollection");
             string[] posts = output.Split('\n').Where(l => l.Contains("POST http://cards.example/dramelio/Get_my")).ToArray();
             Assert.Equal(new[] { "Get_myplayer", "Get_mycoach", "Get_mybuilding", "Get_mypowerup" }, posts.Select(l => l.Split('/')[4]).ToArray());
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             string players = shows[1].Substring(0, shows[1].IndexOf("coachlist"));
             Assert.Equal(13, players.Split("Card [Item]").Length - 1);
             Assert.Contains("Id Text \"13\"", players);
@@ -40,7 +39,7 @@ public class CollectionTests
             string output = game.Run("wait 3;call Item#1.OnClick;wait 1;show Sceneini;call Item#13.OnClick;show delbut;wait 1;call CollectionManager.detailclose;wait 0.5;show paneldetail;" +
                 "call Item#14.CoachClick;wait 1;show Sceneini;call Item#15.CoachClick;show delbut_coach;wait 1;call CollectionManager.detailcoachclose;" +
                 "call Item#17.BuildingClick;call Item#20.PowerClick;wait 1;show Sceneini;call CollectionManager.detailbuildingclose;call CollectionManager.detailpowerclose;wait 0.5;show Sceneini", "4.MyCollection");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             foreach (string s in new[] { "nameval Text \"Adi Putra\"", "posval Text \"GK\"", "attackval Text \"30\"", "speedval Text \"45\"", "skillval Text \"40\"",
                 "defendval Text \"80\"", "strengthval Text \"75\"", "overallval Text \"54\"", "img2 RawImage(image 1x1)", "delbut (inactive)" })
                 Assert.Contains(s, shows[1]);
@@ -83,13 +82,13 @@ public class CollectionTests
             string pick = "wait 3;call MyTeamManager.chooseplayer4;wait 3;";
             string output = game.Run(pick + "call Item#2.OnClick;call CollectionManager.addplayer;show Sceneini;wait 1.1;call Item#12.OnClick;call CollectionManager.addplayer;show Sceneini;" +
                 "wait 1.1;call Item#13.OnClick;call CollectionManager.addplayer;wait 1;show MyTeamManager", "11.MyTeam");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("scene 4.MyCollection", shows[1]);
             Assert.Contains("msg\n", shows[1].Replace("\r", ""));
             Assert.Contains("msgtxt Text \"Player Already Used\"", shows[1]);
             Assert.Contains("msgtxt Text \"Player In Training\"", shows[2]);
             Assert.Contains("scene 11.MyTeam", shows[3]);
-            string prefs = File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs();
             Assert.Contains("\"playerid4\":\"500021\"", prefs);
             Assert.Contains("\"playerpic4\":\"/mycollection/player500021.jpg\"", prefs);
         }
@@ -102,12 +101,12 @@ public class CollectionTests
         {
             string output = game.Run("wait 3;call MyTeamManager.choosecoach;wait 3;show addbutcoach;call Item#15.CoachClick;call CollectionManager.addcoach;wait 1;" +
                 "call MyTeamManager.choosepweorup;wait 3;call Item#20.PowerClick;call CollectionManager.addpower;wait 1;show MyTeamManager", "11.MyTeam");
-            Assert.Equal("addbutcoach", Game.Line(Shows(output)[1], "addbutcoach"));
-            string prefs = File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"));
+            Assert.Equal("addbutcoach", Game.Line(Game.Shows(output)[1], "addbutcoach"));
+            string prefs = game.Prefs();
             Assert.Contains("\"coachid\":\"2\"", prefs);
             Assert.Contains("\"coachname\":\"Sari Dewi\"", prefs);
             Assert.Contains("\"powerid\":\"42\"", prefs);
-            string team = Shows(output)[2];
+            string team = Game.Shows(output)[2];
             Assert.Contains("scene 11.MyTeam", team);
             Assert.Contains("coachname Text \"Sari Dewi\"", team);
             Assert.Contains("powername Text \"Golden Boots\"", team);
@@ -122,9 +121,9 @@ public class CollectionTests
             string players = File.ReadAllText(Path.Combine(game.ServerDir, "dramelio", "Get_myplayer", "get")).Replace("\"time_finish\":\"3725\"", "\"time_finish\":\"3\"");
             game.Reply("dramelio/Get_myplayer/get", players);
             string output = game.Run("wait 0.5;show Card#12;wait 2;show Card#12;wait 2", "4.MyCollection");
-            Assert.Contains("Timer Text \"00:00:02\"", Shows(output)[1]);
-            Assert.Contains("Timer Text \"00:00:00\"", Shows(output)[2]);
-            Assert.Contains("POST http://cards.example/dramelio/Post_training/get_player", Shows(output)[2].Substring(Shows(output)[2].IndexOf("> wait 2")));
+            Assert.Contains("Timer Text \"00:00:02\"", Game.Shows(output)[1]);
+            Assert.Contains("Timer Text \"00:00:00\"", Game.Shows(output)[2]);
+            Assert.Contains("POST http://cards.example/dramelio/Post_training/get_player", Game.Shows(output)[2].Substring(Game.Shows(output)[2].IndexOf("> wait 2")));
         }
     }
 }

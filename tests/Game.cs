@@ -63,6 +63,12 @@ public sealed class Game : IDisposable
         }
     }
 
+    /// <summary>What each show printed, after the text before the first one.</summary>
+    public static string[] Shows(string output) { return output.Split("> show "); }
+
+    /// <summary>The saved PlayerPrefs file.</summary>
+    public string Prefs() { return File.ReadAllText(Path.Combine(DataDir, "PlayerPrefs.json")); }
+
     /// <summary>The first line that show printed for that object, trimmed.</summary>
     public static string Line(string output, string name)
     {

@@ -37,7 +37,7 @@ public class MainMenuTests
                 "txt_lose_home Text \"1\"", "txt_draw_home Text \"2\"", "txt_win_away Text \"5\"", "txt_lose_away Text \"3\"",
                 "txt_draw_away Text \"1\"", "loading (inactive)", "logoUser Image(bob.png)" })
                 Assert.Contains(shown, output);
-            string prefs = File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs();
             Assert.Contains("\"grade\":\"B\"", prefs);
             Assert.Contains("\"rate\":\"1200\"", prefs);
         }
@@ -73,7 +73,7 @@ public class MainMenuTests
         {
             string output = game.Run("wait 1;call APIheader.APIgetInbox;wait 1;show GridNews;call ItemNews#2.ShowNews;wait 1;show PanelNewsRead;" +
                 "call ItemNewsRead.CloseNews;call APIheader.CloseAllInbox;wait 1;show PanelNewsRead;show GridNews", "2.MainMenu");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Contains("judul Text \"Welcome\"", shows[1]);
             Assert.Contains("info Text \"The new season starts on Monday.\"", shows[1]);
             Assert.Contains("Image Image(season.png)", shows[1]);
@@ -92,7 +92,7 @@ public class MainMenuTests
         {
             string output = game.Run("wait 0.1;call HowToMainMenu.NextTutorial ButtonNext;show Panel_Howto;call HowToMainMenu.NextTutorial ButtonNext;" +
                 "call HowToMainMenu.NextTutorial ButtonNext;show Panel_Howto;wait 3.1;show Panel_Howto", "2.MainMenu");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Equal("MenuTutorial2", Game.Line(shows[1], "MenuTutorial2"));
             Assert.Contains("MenuTutorial1 (inactive)", shows[1]);
             Assert.Contains("ButtonNext (inactive)", shows[2]);
@@ -111,7 +111,7 @@ public class MainMenuTests
             string output = game.Run("wait 3;key W;wait 1;show Panel_BtnMenu;show Img_textShop;key E;wait 1;show Panel_BtnMenu;key Q;wait 1;show Panel_BtnMenu;show Img_textShop;" +
                 "call MenuManager.tampilInfoDetail true;wait 0.5;show Panel_InfoDetail;call MenuManager.tampilInfoDetail false;wait 0.5;show Panel_InfoDetail;" +
                 "call MenuManager.closeTips;wait 1;show panelTipsMatch;call MenuManager.gotolinkShop", "2.MainMenu");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Contains("Panel_BtnMenu (scale 0.7,0.7,0.7)", shows[1]);
             Assert.Contains("Img_textShop (at -385,0)", shows[2]);
             Assert.Contains("Panel_BtnMenu (scale 1.3,1.3,1.3)", shows[3]);
@@ -131,7 +131,7 @@ public class MainMenuTests
         {
             string output = game.Run("wait 0.1;call Changescene.PindahScene 5.Match;wait 1;show MusicPlayer;key Escape;wait 1;show MusicPlayer;" +
                 "call Changescene.PindahScene 1.Registration;wait 0.5;show uiExit", "2.MainMenu");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Contains("scene 5.Match", shows[1]);
             Assert.Contains("AudioSource(paused)", shows[1]);
             Assert.Contains("scene 2.MainMenu", shows[2]);
@@ -149,11 +149,11 @@ public class MainMenuTests
             game.Account = "Ana,ana@example.com";
             game.Reply("api/post_register_mail/post", "{\"kode\":\"0\",\"id_user\":\"9\",\"how_to\":true}");
             string output = game.Run("wait 0.1;call RegisterManager.SignGoogle PanelGoogle;wait 4;show DramelioSystemSingleton;call Changescene.LogOutGame;wait 0.5;show MusicPlayer", "1.Registration");
-            string[] shows = output.Split("> show ");
+            string[] shows = Game.Shows(output);
             Assert.Contains("scene 2.MainMenu", shows[1]);
             Assert.Contains("[sign-in] signed out", shows[1]);
             Assert.Contains("scene 1.Registration", shows[2]);
-            Assert.Equal("{}", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+            Assert.Equal("{}", game.Prefs());
         }
     }
 }

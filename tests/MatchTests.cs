@@ -1,7 +1,5 @@
 public class MatchTests
 {
-    static string[] Shows(string output) { return output.Split("> show "); }
-    static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")); }
     const string League = "wait 1;call APIMatch.APIgetData;wait 1.5;call MatchManager.LeagueMatch;wait 1;";
 
     [Fact]
@@ -11,12 +9,12 @@ public class MatchTests
         {
             game.Reply("dramelio/get_user/get", "{\"pesan\":\"sukses\",\"user\":{\"username\":\"bob\",\"stamina\":\"10\",\"coin\":\"250000\",\"rate\":\"1210\",\"grade\":\"C\"}}");
             string output = game.Run("wait 0.3;show panelChooseMatch;wait 1;show _MatchManager;call APIMatch.APIgetData;wait 0.9;show panelChooseMatch;wait 0.6;show _MatchManager", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("panelChooseMatch (scale 0,0,0)", shows[1]);
             Assert.Contains("TxtGradeLeague Text \"B\"", shows[2]);
             Assert.Contains("TxtRating Text \"Your Rating 1200\"", shows[2]);
             Assert.Equal("panelChooseMatch", Game.Line(shows[2], "panelChooseMatch"));
-            Assert.Contains("\"grade\":\"B\",\"rate\":\"1200\"", Prefs(game));
+            Assert.Contains("\"grade\":\"B\",\"rate\":\"1200\"", game.Prefs());
             Assert.Contains("TxtStamina Text \"10\"", shows[4]);
             Assert.Contains("TxtCoin Text \"250000\"", shows[4]);
             Assert.Contains("TxtGradeLeague Text \"C\"", shows[4]);
@@ -30,7 +28,7 @@ public class MatchTests
         using (var game = new Game())
         {
             string output = game.Run("wait 1;call MatchManager.FriendlyMatch;show TxtWarning_FriendlyMatch;type IFFriendUsername rival;call MatchManager.FriendlyMatch;wait 1;show _MatchManager", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("Text \"Username Cannot Be Empty\"", shows[1]);
             Assert.Contains("POST http://game-server.example/dramelio/post_match/friendly | id_user=1 | user_lawan=rival", output);
             foreach (string s in new[] { "TxtJudulMatch Text \"Friendly\"", "TxtUsername Text \"bob\"", "Txtopponentname Text \"rival\"", "TxtRateUser Text \"1200\"",
@@ -65,7 +63,7 @@ public class MatchTests
             string output = game.Run(League + "show _MatchManager", "5.Match");
             Assert.Contains("POST http://game-server.example/dramelio/post_match/league | id_user=1", output);
             Assert.Contains(shown, output);
-            Assert.Equal(reply == "sukses" ? "panelMatch" : "panelMatch (scale 0,0,0)", Game.Line(Shows(output)[1], "panelMatch"));
+            Assert.Equal(reply == "sukses" ? "panelMatch" : "panelMatch (scale 0,0,0)", Game.Line(Game.Shows(output)[1], "panelMatch"));
         }
     }
 
@@ -79,7 +77,7 @@ public class MatchTests
         {
             game.Reply("dramelio/post_match/league", File.ReadAllText(Path.Combine(game.ServerDir, "dramelio", "post_match", "league")).Replace("\"ovr_away\":\"702\"", "\"ovr_away\":\"" + (1472 - int.Parse(opponent)) + "\""));
             string output = game.Run(League + "call MatchManager.playMatch;wait 7.2;show _MatchManager;wait 2.1;show TxtCoin;wait 2;show TxtCoin", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("TxtResult Text \"" + result + "\"", shows[1]);
             Assert.Contains("TxtRewardCoin Text \"" + coins + "\"", shows[1]);
             Assert.Contains("TxtPlusReward Text \"" + sign + "\"", shows[1]);
@@ -102,7 +100,7 @@ public class MatchTests
         {
             File.WriteAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"), "{\"win3Times\":2}");
             string output = game.Run(League + "call APIMatch.StartMatch;wait 2.5;show txtComment;wait 1;show txtComment;wait 10;show _MatchManager;call MatchManager.closeTips;wait 1;show panelTipsMatch2", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("POST http://game-server.example/dramelio/post_match/start | id_player=1 | id_lawan=15 | match_type=league", output);
             Assert.Contains("txtComment Text \"A long ball over the top, but the keeper gathers it.\"", shows[1]);
             Assert.Contains("txtComment Text \"Shot from the edge of the box... just wide!\"", shows[2]);
@@ -110,7 +108,7 @@ public class MatchTests
                 "TxtStamina Text \"9\"", "TxtCoin Text \"300000\"", "TxtPlusReward Text \"+\"" })
                 Assert.Contains(s, shows[3]);
             Assert.Equal("panelTipsMatch2", Game.Line(shows[3], "panelTipsMatch2"));
-            Assert.Contains("\"win3Times\":0", Prefs(game));
+            Assert.Contains("\"win3Times\":0", game.Prefs());
             Assert.Contains("scene 5.Match", shows[4]);
             Assert.Contains("Ini 5.Match", shows[3].Substring(shows[3].IndexOf("closeTips")));
         }
@@ -126,8 +124,8 @@ public class MatchTests
             string output = game.Run(League + "call APIMatch.StartMatch;wait 13;show _MatchManager", "5.Match");
             Assert.Contains("TxtResult Text \"YOU LOSE !\"", output);
             Assert.Contains("TxtPlusReward Text \"-\"", output);
-            Assert.Equal("panelTipsMatch", Game.Line(Shows(output)[1], "panelTipsMatch"));
-            Assert.Contains("\"win3Times\":0", Prefs(game));
+            Assert.Equal("panelTipsMatch", Game.Line(Game.Shows(output)[1], "panelTipsMatch"));
+            Assert.Contains("\"win3Times\":0", game.Prefs());
         }
     }
 
@@ -142,7 +140,7 @@ public class MatchTests
                 "call leaderboard.GetdataLeaderboard up_grade;wait 1;show _MatchManager;call leaderboard.GetdataLeaderboard down_grade;wait 1;show gridLeaderboard;" +
                 "call leaderboard.GetdataLeaderboard on_grade;wait 1;click Buttondetail#3;wait 3;show buttonMatch;click buttonMatch;wait 2;show _MatchManager;" +
                 "call leaderboard.closeLeaderboard;wait 1;show panelLeaderboard", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             foreach (string s in new[] { "txt_username_detailuser Text \"rival\"", "txt_formation_detailuser Text \"4-3-3\"", "txt_coach_detailuser Text \"Sari Dewi\"",
                 "txt_rate_detailuser Text \"1180\"", "img_detailuser Image(rival.png)", "txt_rank_user Text \"2\"", "txt_username_user Text \"bob\"", "bt_samegrade Image(sprite_samegrade_enable)" })
                 Assert.Contains(s, shows[1]);
@@ -176,7 +174,7 @@ public class MatchTests
         {
             File.WriteAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"), "{\"id_user\":\"7\"}");
             string output = game.Run("wait 1;call leaderboard.GetdataUser_leaderboard;wait 3;show Row#2;click Buttondetail_user;wait 3;show buttonMatch", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("Buttondetail [id_myteam] Button(off) Image(none, off)", shows[1]);
             Assert.Contains("buttonMatch Image(none) Button(locked)", shows[2]);
         }
@@ -188,7 +186,7 @@ public class MatchTests
         using (var game = new Game())
         {
             string output = game.Offline().Run("wait 1;show PanelInternetErr;call MatchManager.HideErrinternet;wait 1;show PanelInternetErr;call MatchManager.gotolinkShop", "5.Match");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Equal("PanelInternetErr", Game.Line(shows[1], "PanelInternetErr"));
             Assert.Contains("PanelInternetErr (scale 0,0,0)", shows[2]);
             Assert.Contains("OpenURL http://www.gameshop.example/shop", output);
@@ -201,7 +199,7 @@ public class MatchTests
         using (var game = new Game())
         {
             string output = game.Run("wait 1;type IFFriendUsername rival;call MatchManager.FriendlyMatch;wait 1;call MatchManager.playMatch;wait 5;call MatchManager.ChooseMatch;wait 1;show _MatchManager", "5.Match");
-            string shown = Shows(output)[1];
+            string shown = Game.Shows(output)[1];
             Assert.Equal("panelChooseMatch", Game.Line(shown, "panelChooseMatch"));
             Assert.Contains("panelResult (scale 0,0,0)", shown);
             Assert.Contains("PanelReward (scale 0,0,0)", shown);

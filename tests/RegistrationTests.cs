@@ -11,7 +11,7 @@ public class RegistrationTests
             Assert.Contains("POST http://game-server.example/api/Post_register/post | username=bob | email=bob@example.com | passwd=secret | pic=", output);
             Assert.Equal("PanelSuccess", Game.Line(output, "PanelSuccess"));
             Assert.Contains("\"Username\":\"bob\",\"Email\":\"bob@example.com\"", File.ReadAllText(Path.Combine(game.DataDir, "account", "UA.smpn")));
-            Assert.Contains("\"id_user\":\"7\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+            Assert.Contains("\"id_user\":\"7\"", game.Prefs());
         }
     }
 
@@ -83,7 +83,7 @@ public class RegistrationTests
             Assert.Contains("Form (inactive)", first);
             Assert.Contains("LoadingBall\n", first.Replace("\r", ""));
             Assert.Contains("scene 2.MainMenu", output.Substring(first.Length));
-            string prefs = File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs();
             Assert.Contains("\"id_user\":\"42\"", prefs);
             Assert.Contains("\"HowToMenu\":1", prefs);
             Assert.Contains("\"isLogin\":1", prefs);
@@ -127,7 +127,7 @@ public class RegistrationTests
             string output = game.Run("wait 0.1;call RegisterManager.SignGoogle PanelGoogle;wait 4;show", "1.Registration");
             Assert.DoesNotContain("api/Login/post", output);
             Assert.Contains("scene 2.MainMenu", output);
-            Assert.Contains("\"id_user\":\"9\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+            Assert.Contains("\"id_user\":\"9\"", game.Prefs());
         }
     }
 

@@ -1,7 +1,5 @@
 public class TrainingTests
 {
-    static string[] Shows(string output) { return output.Split("> show "); }
-    static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")); }
 
     [Fact]
     public void OpeningPlacesTheMapAndListsThePlayers()
@@ -9,7 +7,7 @@ public class TrainingTests
         using (var game = new Game())
         {
             string output = game.Run("wait 3;show Sceneini", "8.Training");
-            string shown = Shows(output)[1];
+            string shown = Game.Shows(output)[1];
             Assert.Contains("buildbutton1 (inactive)", shown);
             Assert.Contains("UPL Image(Speed Workshop)", shown);
             Assert.Contains("MIDM Image(Muscle Park)", shown);
@@ -17,7 +15,7 @@ public class TrainingTests
             Assert.Equal("buildbutton6", Game.Line(shown, "buildbutton6"));
             Assert.Equal(13, shown.Split("Card [Item]").Length - 1);
             Assert.Contains("loading (inactive)", shown);
-            string prefs = Prefs(game);
+            string prefs = game.Prefs();
             foreach (string p in new[] { "\"building1\":\"Speed Workshop\"", "\"building4\":\"Muscle Park\"", "\"MaxMusclePark\":\"3\"", "\"IDMusclePark\":\"32\"",
                 "\"StatusMusclePark\":\" +1 DEF +5 STR\"", "\"StatusShootingPark\":\" +5 ATK +2 SKL\"" })
                 Assert.Contains(p, prefs);
@@ -32,7 +30,7 @@ public class TrainingTests
         {
             string output = game.Run("wait 3;call TrainingManager.selectbuiling3;wait 3;show add;call Item#16.BuildingClick;call CollectionManager.addbuilding;show msgtxt;" +
                 "call Item#18.BuildingClick;call CollectionManager.addbuilding;wait 3;show Sceneini;call TrainingManager.SubmitUpdateDataMapBuilding;wait 1;show SubmitButton", "8.Training");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("scene 4.MyCollection", shows[1]);
             Assert.Equal("add", Game.Line(shows[1], "add"));
             Assert.Contains("msgtxt Text \"Building Already Used\"", shows[2]);
@@ -51,11 +49,11 @@ public class TrainingTests
         using (var game = new Game())
         {
             string output = game.Run("wait 3;call TrainingManager.removebuilding;call TrainingManager.training4;show Sceneini;call TrainingManager.SubmitUpdateDataMapBuilding", "8.Training");
-            string shown = Shows(output)[1];
+            string shown = Game.Shows(output)[1];
             Assert.Contains("removebut Image(none, red)", shown);
             Assert.Equal("buildbutton4", Game.Line(shown, "buildbutton4"));
             Assert.Contains("MIDM (inactive)", shown);
-            Assert.Contains("\"building4\":\"\"", Prefs(game));
+            Assert.Contains("\"building4\":\"\"", game.Prefs());
             Assert.Contains("POST http://game.example/api/post_building_location/delete | id_user= | id_lokasi=4", output);
         }
     }
@@ -68,7 +66,7 @@ public class TrainingTests
             string output = game.Run("wait 3;call TrainingManager.training4;wait 1;show Sceneini;call Item#13.ChoosePlayer;call Item#12.ChoosePlayer;call Item#1.ChoosePlayer;" +
                 "call Item#2.ChoosePlayer;call Item#3.ChoosePlayer;call Item#1.ChoosePlayer;call TrainingManager.trainingpost;wait 1;show Sceneini;show APIheader;" +
                 "call TrainingManager.trainingclose;wait 1;show PanelPlayer", "8.Training");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Contains("namebuilding Text \"Muscle Park\"", shows[1]);
             Assert.Contains("Building_stat Text \" +1 DEF +5 STR\"", shows[1]);
             Assert.Contains("Building_capacity Text \"Capacity: 3\"", shows[1]);
@@ -89,7 +87,7 @@ public class TrainingTests
             game.Reply("api/Post_training/post_insertdata", "{\"status\":\"stamina tidak cukup untuk training\",\"stamina\":\"0\",\"player\":[],\"training\":[]}");
             string output = game.Run("wait 3;call TrainingManager.training1;call Item#13.ChoosePlayer;call TrainingManager.trainingpost;wait 0.5;show message;wait 1;show message;" +
                 "call TrainingManager.training1;call Item#13.ChoosePlayer;call TrainingManager.trainingpost;show message", "8.Training");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
             Assert.Equal("message", Game.Line(shows[1], "message"));
             Assert.Contains("message (inactive)", shows[2]);
             Assert.Equal(1, output.Split("post_insertdata").Length - 1);
@@ -106,8 +104,8 @@ public class TrainingTests
             File.Delete(Path.Combine(game.ServerDir, "api", "Post_training", "get_player"));
             game.Reply("api/Post_training/get_player", players);
             string output = game.Run("wait 0.5;show Card#12;wait 2;show Card#12;wait 2", "8.Training");
-            Assert.Contains("Timer Text \"00:00:02\"", Shows(output)[1]);
-            string last = Shows(output)[2];
+            Assert.Contains("Timer Text \"00:00:02\"", Game.Shows(output)[1]);
+            string last = Game.Shows(output)[2];
             Assert.Contains("POST http://game.example/api/Post_training/get_player", last.Substring(last.IndexOf("> wait 2")));
         }
     }
@@ -118,7 +116,7 @@ public class TrainingTests
         using (var game = new Game())
         {
             game.Run("wait 3;call TrainingManager.resetpref", "8.Training");
-            string prefs = Prefs(game);
+            string prefs = game.Prefs();
             Assert.Contains("\"building1\":\"\"", prefs);
             Assert.Contains("\"building4\":\"\"", prefs);
         }
