@@ -6,7 +6,7 @@ namespace Vuforia
 {
     public class CameraDevice
     {
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO }
+        public enum FocusMode { FOCUS_MODE_TRIGGERAUTO }
 
         public static CameraDevice Instance { get; } = new CameraDevice();
 

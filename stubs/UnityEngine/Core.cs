@@ -92,19 +92,9 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 
+        /// <summary>An active object of the scene by name.</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string first = name.Split('/')[0];
-                foreach (GameObject g in Engine.AllObjects(false))
-                    if (g.name == first && g.transform.parent == null)
-                    {
-                        Transform t = g.transform.FindChild(name.Substring(first.Length + 1));
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
-            }
             return Engine.AllObjects(false).FirstOrDefault(g => g.name == name);
         }
     }
@@ -191,7 +181,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform Find(string path) { return FindChild(path); }
 
         internal T GetComponentInChildren<T>()
         {

@@ -88,16 +88,14 @@ namespace UnityEngine
         static readonly System.Random source = new System.Random();
         /// <summary>The upper bound is left out; Range(a, a) is a.</summary>
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
     }
 
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameStep; } }
-        public static float time { get { return (float)Engine.time; } }
     }
 
-    public enum KeyCode { None, Escape, Q, W, E }
+    public enum KeyCode { Escape, Q, W, E }
 
     public static class Input
     {
