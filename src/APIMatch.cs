@@ -36,6 +36,7 @@ public class APIMatch : MonoBehaviour {
 	}
 	IEnumerator mulai(){
 		DetailDataUser ();
+		APIgetData ();
 		yield return new WaitForSeconds (.5f);
 		matchManager.StartMatchScene ();
 	}

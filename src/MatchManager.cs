@@ -288,7 +288,6 @@ public class MatchManager : MonoBehaviour {
     public void LeagueMatch()
     {
         match_type = "league";
-        // GradeLeague must be set before this call, or the title reads "League " alone.
         TxtJudulMatch.text = "League " + GradeLeague;
 
         APIManager.API_Match();

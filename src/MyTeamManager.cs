@@ -67,6 +67,7 @@ public class MyTeamManager : MonoBehaviour {
 				pic.Add((string)N["mylineup"][i]["pic"]);
 			}
 
+			getdatapref ();
 			DramelioSystemSingleton.Instance.GetDataPlayerCard ();
 			StartCoroutine (getCoach ());
 		} else {
@@ -185,6 +186,7 @@ public class MyTeamManager : MonoBehaviour {
 				}
 
 				PlayerPrefs.SetString("coach",coachpic);
+				PlayerPrefs.SetString("coachid",_IDCoach.ToString());
 				getdatapref();	
 			}
 			if(reset_stat){

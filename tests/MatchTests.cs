@@ -1,24 +1,22 @@
 public class MatchTests
 {
-    const string League = "wait 1;call APIMatch.APIgetData;wait 1.5;call MatchManager.LeagueMatch;wait 1;";
+    const string League = "wait 2.5;call MatchManager.LeagueMatch;wait 1;";
 
     [Fact]
-    public void EnteringShowsGradeAndRatingThenTheChoosePanel()
+    public void EnteringShowsTheUserThenTheChoosePanel()
     {
         using (var game = new Game())
         {
             game.Reply("dramelio/get_user/get", "{\"pesan\":\"sukses\",\"user\":{\"username\":\"bob\",\"stamina\":\"10\",\"coin\":\"250000\",\"rate\":\"1210\",\"grade\":\"C\"}}");
-            string output = game.Run("wait 0.3;show panelChooseMatch;wait 1;show _MatchManager;call APIMatch.APIgetData;wait 0.9;show panelChooseMatch;wait 0.6;show _MatchManager", "5.Match");
+            string output = game.Run("wait 0.3;show panelChooseMatch;wait 1.5;show _MatchManager", "5.Match");
             string[] shows = Game.Shows(output);
             Assert.Contains("panelChooseMatch (scale 0,0,0)", shows[1]);
-            Assert.Contains("TxtGradeLeague Text \"B\"", shows[2]);
-            Assert.Contains("TxtRating Text \"Your Rating 1200\"", shows[2]);
             Assert.Equal("panelChooseMatch", Game.Line(shows[2], "panelChooseMatch"));
             Assert.Contains("\"grade\":\"B\",\"rate\":\"1200\"", game.Prefs());
-            Assert.Contains("TxtStamina Text \"10\"", shows[4]);
-            Assert.Contains("TxtCoin Text \"250000\"", shows[4]);
-            Assert.Contains("TxtGradeLeague Text \"C\"", shows[4]);
-            Assert.Contains("TxtRating Text \"Your Rating 1210\"", shows[4]);
+            Assert.Contains("TxtStamina Text \"10\"", shows[2]);
+            Assert.Contains("TxtCoin Text \"250000\"", shows[2]);
+            Assert.Contains("TxtGradeLeague Text \"C\"", shows[2]);
+            Assert.Contains("TxtRating Text \"Your Rating 1210\"", shows[2]);
         }
     }
 

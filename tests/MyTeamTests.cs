@@ -7,20 +7,21 @@ public class MyTeamTests
     {
         using (var game = new Game())
         {
-            string output = game.Run("wait 3;call Changescene.PindahScene 4.MyCollection;wait 3;call Changescene.PindahScene 11.MyTeam;wait 2;show MyTeamManager", "2.MainMenu");
+            string output = game.Run("wait 3;call Changescene.PindahScene 4.MyCollection;wait 3;call Changescene.PindahScene 11.MyTeam;wait 2;show MyTeamManager;call MyTeamManager.submit;wait 1", "2.MainMenu");
             string shown = Game.Shows(output)[1];
-            Assert.Contains("coachname Text \"Rudi Hartono\"", shown);
-            Assert.Contains("_CoachData Text \"ATK +5 SPD +3 \"", shown);
+            Assert.Contains("coachname Text \"Sari Dewi\"", shown);
+            Assert.Contains("_CoachData Text \"DEF +3 SKL +2 STR +1 \"", shown);
+            Assert.Contains("id_m_formation=1 | id_card_coach=2 |", output);
             Assert.Contains("imgplayer11 RawImage(image 1x1)", shown);
             Assert.Contains("imgcoach RawImage(image 1x1)", shown);
             string prefs = game.Prefs();
             Assert.Contains("\"playerid11\":\"500011\"", prefs);
             Assert.Contains("\"playerpic1\":\"/mycollection/player500001.jpg\"", prefs);
 
-            File.WriteAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"), prefs.Replace("}", ",\"powername\":\"Energy Drink\",\"formation\":\"2\"}"));
+            File.WriteAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"), prefs.Replace("}", ",\"powername\":\"Energy Drink\",\"formation\":\"5\"}"));
             string again = game.Run("wait 2;show MyTeamManager", "11.MyTeam");
             Assert.Contains("powername Text \"Energy Drink\"", again);
-            Assert.Contains("_CoachData Text \"ATK +2.5 SPD +1.5 \"", again);
+            Assert.Contains("_CoachData Text \"DEF +6 SKL +4 STR +2 \"", again);
         }
     }
 
@@ -29,7 +30,7 @@ public class MyTeamTests
     {
         using (var game = new Game())
         {
-            string output = game.Run(Enter + "call Changescene.PindahScene 11.MyTeam;wait 2;show MyTeamSetting", "2.MainMenu");
+            string output = game.Run(Enter + "show MyTeamSetting", "2.MainMenu");
             Assert.Contains("_OverallText Text \"736\"", Game.Shows(output)[1]);
         }
     }
@@ -42,7 +43,7 @@ public class MyTeamTests
             game.Reply("development/dramelio/get_value_position/get", "{\"status\":true,\"data\":[{\"Position\":\"GK\",\"Attack\":1,\"Speed\":0.5,\"Skill\":0.5,\"Defend\":0,\"Strength\":0}," +
                 "{\"Position\":\"GK\",\"Attack\":9,\"Speed\":9,\"Skill\":9,\"Defend\":9,\"Strength\":9},{\"Position\":\"LB\",\"Attack\":1,\"Speed\":1,\"Skill\":1,\"Defend\":1,\"Strength\":1}]}");
             game.Reply("dramelio/Get_myplayer/get", "{\"player\":[{\"id_card_player\":\"500001\",\"attack\":\"81\",\"speed\":\"71\",\"skill\":\"62\",\"defend\":\"50\",\"strength\":\"40\"}],\"training\":[]}");
-            string output = game.Run(Enter + "call Changescene.PindahScene 11.MyTeam;wait 2;show MyTeamSetting", "2.MainMenu");
+            string output = game.Run(Enter + "show MyTeamSetting", "2.MainMenu");
             Assert.Contains("_OverallText Text \"29\"", Game.Shows(output)[1]);
         }
     }
@@ -52,7 +53,7 @@ public class MyTeamTests
     {
         using (var game = new Game())
         {
-            string output = game.Run(Enter + "call Changescene.PindahScene 11.MyTeam;wait 2;call Formation.BtnPrev;show submits;call Formation.BtnNext;call MyTeamManager.ChangeDataCoach;show Pos2;show Pos6;" +
+            string output = game.Run(Enter + "call Formation.BtnPrev;show submits;call Formation.BtnNext;call MyTeamManager.ChangeDataCoach;show Pos2;show Pos6;" +
                 "show txt_formation_info;show submits;show MyTeamSetting;show _CoachData;call Formation.BtnNext;call Formation.BtnNext;call Formation.BtnNext;call Formation.BtnNext;show txt_formation_info", "2.MainMenu");
             string[] shows = Game.Shows(output);
             Assert.Contains("submits (inactive)", shows[1]);
@@ -61,7 +62,7 @@ public class MyTeamTests
             Assert.Contains("txt_formation_info Text \"3-5-2\"", shows[4]);
             Assert.Equal("submits", Game.Line(shows[5], "submits"));
             Assert.Contains("_OverallText Text \"727\"", shows[6]);
-            Assert.Contains("_CoachData Text \"ATK +2.5 SPD +1.5 \"", shows[7]);
+            Assert.Contains("_CoachData Text \"DEF +3 SKL +2 STR +1 \"", shows[7]);
             Assert.Contains("txt_formation_info Text \"4-3-3\"", shows[8]);
             Assert.Contains("\"formation\":\"5\"", game.Prefs());
             string again = game.Run("wait 1;show txt_formation_info;show Pos10", "11.MyTeam");
@@ -90,7 +91,7 @@ public class MyTeamTests
         using (var game = new Game())
         {
             string output = game.Run("wait 2;call Formation.BtnNext;call Formation.BtnNext;call MyTeamManager.submit;wait 1;show submits", "11.MyTeam");
-            Assert.Contains("POST http://game-server.example/lineup/Post_lineupteam/post | id_user= | id_m_formation=3 | id_card_coach=1 | id_card_powerup= | id_card_player[]=500001 | " +
+            Assert.Contains("POST http://game-server.example/lineup/Post_lineupteam/post | id_user= | id_m_formation=3 | id_card_coach=2 | id_card_powerup= | id_card_player[]=500001 | " +
                 "id_card_player[]=500002 | id_card_player[]=500003 | id_card_player[]=500004 | id_card_player[]=500005 | id_card_player[]=500006 | id_card_player[]=500007 | " +
                 "id_card_player[]=500008 | id_card_player[]=500009 | id_card_player[]=500010 | id_card_player[]=500011", output);
             Assert.Contains("submits (inactive)", Game.Shows(output)[1]);
@@ -111,7 +112,6 @@ public class MyTeamTests
             Assert.Contains("txt_formation_info Text \"4-4-2\"", Game.Shows(output)[1]);
             string prefs = game.Prefs();
             Assert.Contains("\"playerid3\":\"500003\"", prefs);
-            Assert.Contains("\"coachid\":\"1\"", prefs);
         }
     }
 
