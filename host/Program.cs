@@ -75,20 +75,27 @@ public static class Program
     /// <summary>The object of that name, NAME#N the Nth in the scene's order.</summary>
     static GameObject Named(string name)
     {
-        int n = 1;
-        int hash = name.LastIndexOf('#');
-        if (hash > 0) { n = int.Parse(name.Substring(hash + 1)); name = name.Substring(0, hash); }
+        int n = Numbered(ref name);
         GameObject found = Engine.AllObjects(true).Where(g => g.name == name).Skip(n - 1).FirstOrDefault();
         if (found == null) throw new ArgumentException("no object named " + name);
         return found;
+    }
+
+    /// <summary>The N of NAME#N (1 when there is none), leaving NAME.</summary>
+    static int Numbered(ref string name)
+    {
+        int hash = name.LastIndexOf('#');
+        if (hash <= 0) return 1;
+        int n = int.Parse(name.Substring(hash + 1));
+        name = name.Substring(0, hash);
+        return n;
     }
 
     static void Call(string[] words)
     {
         string target = words[1].Substring(0, words[1].LastIndexOf('.'));
         string method = words[1].Substring(target.Length + 1);
-        int n = 1;
-        if (target.Contains("#")) { n = int.Parse(target.Split('#')[1]); target = target.Split('#')[0]; }
+        int n = Numbered(ref target);
         Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == target && typeof(MonoBehaviour).IsAssignableFrom(t));
         if (type == null) throw new ArgumentException("no script type " + target);
         MonoBehaviour script = Engine.AllObjects(true).SelectMany(g => g.GetComponents(type)).Skip(n - 1).FirstOrDefault() as MonoBehaviour;
