@@ -377,6 +377,7 @@ public class APIMatch : MonoBehaviour {
 			yield return new WaitForSeconds (.5f);
 			LeanTween.scale(leaderboardManager.panelLeaderboard,new Vector3(1,1,1),.5f).setEase(LeanTweenType.easeOutBack);
 				yield return new WaitForSeconds (.5f);
+				leaderboardManager.buttonMatch.GetComponent<Button>().onClick.RemoveAllListeners();
 				leaderboardManager.buttonMatch.GetComponent<Button>().onClick.AddListener(()=>{matchManager.friendlyMatch_leaderboard(username);});
 				leaderboardManager.buttonMatch.GetComponent<Button>().onClick.AddListener(()=>{matchManager.soundklik.Play();});
                     if (showsamegrade){

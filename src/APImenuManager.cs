@@ -64,8 +64,8 @@ public class APImenuManager : MonoBehaviour {
 	}
 
 	IEnumerator getDataUser () {
-		// The loading overlay is turned off only at the end of a successful detail load; any error
-		// or non-"sukses" reply leaves it showing.
+		// The loading overlay is turned off at the end of a successful detail load or on a
+		// non-"sukses" reply; a connection error leaves it showing under the error panel.
 		loading.SetActive (true);
 
 		yield return new WaitForSeconds (0.5f);
@@ -119,6 +119,7 @@ public class APImenuManager : MonoBehaviour {
 				DetailDataUser ();
 			} else {
 				Debug.Log ("pesan error lain");
+				loading.SetActive (false);
 			}
 		}
 		else
@@ -189,6 +190,7 @@ public class APImenuManager : MonoBehaviour {
 
 			} else {
 				Debug.Log ("pesan error lain");
+				loading.SetActive (false);
 			}
 		}
 		else

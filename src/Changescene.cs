@@ -18,7 +18,7 @@ public class Changescene : MonoBehaviour {
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 UnityEngine.SceneManagement.SceneManager.LoadScene(lastScene);
                

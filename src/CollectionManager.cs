@@ -254,6 +254,7 @@ public class CollectionManager : MonoBehaviour {
 		}
 		else {
 			Debug.Log("WWW Error: "+ www.error);        
+			StartCoroutine (SendRequest2());
 		} 
 	}
 	IEnumerator WaitForRequest2 (WWW www)
@@ -290,6 +291,7 @@ public class CollectionManager : MonoBehaviour {
 		}
 		else {
 			Debug.Log("WWW Error: "+ www.error);        
+			StartCoroutine (SendRequest3());
 		} 
 	}
 	IEnumerator WaitForRequest3 (WWW www)
@@ -326,6 +328,7 @@ public class CollectionManager : MonoBehaviour {
 		}
 		else {
 			Debug.Log("WWW Error: "+ www.error);        
+			StartCoroutine (SendRequest4());
 		} 
 	}
 
@@ -361,6 +364,8 @@ public class CollectionManager : MonoBehaviour {
 		}
 		else {
 			Debug.Log("WWW Error: "+ www.error);        
+			blur.SetActive (false);
+			loading.SetActive (false);
 		} 
 	}
 	IEnumerator SendRequest()

@@ -12,7 +12,7 @@ public class DynamicScrollableGrid : MonoBehaviour {
 	public CollectionManager jumlKartuPlayer;
 
 	public GameObject item;
-    private List<GameObject> items;
+    private List<GameObject> items = new List<GameObject> ();
 
 	public GridLayoutGroup grid;
 
@@ -25,9 +25,9 @@ public class DynamicScrollableGrid : MonoBehaviour {
 		if (jumlKartuPlayer.statusgetplayer == true) {
 			// Clearing the flag first starts exactly one rebuild per request.
 			jumlKartuPlayer.statusgetplayer = false;
-			// A fresh list each time means cards from the earlier list are never destroyed, so
-			// they stay under the grid.
-			items = new List<GameObject> ();
+			// The one list keeps the earlier cards for GenerateItems to destroy; a rebuild still
+			// downloading is stopped first, so it sets no picture on the new cards.
+			StopAllCoroutines ();
 			autoLocalScale = new Vector3(1f,1f,1f);
 			StartCoroutine(GenerateItems());
 		}

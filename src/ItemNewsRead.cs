@@ -24,6 +24,8 @@ public class ItemNewsRead : MonoBehaviour {
 		uiJudul.text = Judul;
 		uiInfo.text = Info;
 
+		// An earlier item's download still running is stopped, so its image can't land here.
+		StopAllCoroutines ();
 		StartCoroutine (SetImgNews ());
 	}
 

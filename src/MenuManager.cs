@@ -89,7 +89,8 @@ public class MenuManager : MonoBehaviour {
         {
             var N = JSON.Parse(www.text);
             
-            // Sized from the reply; a failed image download leaves a null slot in it.
+            // Sized from the reply; a failed image download leaves a null slot, dropped after the
+            // loop.
             _PopUpiklan = new Sprite[N.Count];
 
             for (int i=0;i<N.Count;i++)
@@ -120,7 +121,7 @@ public class MenuManager : MonoBehaviour {
 
                         print(filename);
                         File.WriteAllBytes(Application.persistentDataPath + "/" + filename, bytes);
-                        sp = Sprite.Create(_www.texture, new Rect(0, 0, _www.texture.width, _www.texture.height), new Vector2(0.5f, 0.5f));
+                        sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                         _PopUpiklan[i] = sp;
 
                     }
@@ -138,8 +139,8 @@ public class MenuManager : MonoBehaviour {
                 
             }
             
-            // True even when every download failed, since the length comes from the reply count;
-            // the chosen sprite can then be null.
+            // Only the images that loaded are left to choose from; none left shows no popup.
+            _PopUpiklan = Array.FindAll(_PopUpiklan, s => s != null);
             if(_PopUpiklan.Length>0)
             {
                 Loading.fillAmount = 0;
@@ -148,7 +149,7 @@ public class MenuManager : MonoBehaviour {
                 timeriklan = 0;
                 // The upper bound of the int Range is exclusive, so with 3 images this returns 0,
                 // 1 or 2.
-                PopUpImage.sprite = _PopUpiklan[UnityEngine.Random.Range(0, N.Count)];
+                PopUpImage.sprite = _PopUpiklan[UnityEngine.Random.Range(0, _PopUpiklan.Length)];
             }
         }
     }
@@ -182,13 +183,13 @@ public class MenuManager : MonoBehaviour {
 	}
 
 	void Update () {
-        if(Input.GetKey(KeyCode.Q)){
+        if(Input.GetKeyDown(KeyCode.Q)){
 			StartCoroutine ("BtnMenu_Masuk");
 		}
-		if(Input.GetKey(KeyCode.W)){
+		if(Input.GetKeyDown(KeyCode.W)){
 			StartCoroutine ("BtnMenu_Pilih");
 		}
-		if(Input.GetKey(KeyCode.E)){
+		if(Input.GetKeyDown(KeyCode.E)){
 			StartCoroutine ("BtnMenu_Back");
 		}
         if(IklanShow)

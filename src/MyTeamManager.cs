@@ -61,6 +61,8 @@ public class MyTeamManager : MonoBehaviour {
 
 			JSONNode N = JSON.Parse(www.text);
 			z = N["mylineup"].Count;
+			id_card_player.Clear();
+			pic.Clear();
 
 			for (int i = 0; i < z; i++) {
 				id_card_player.Add((string)N["mylineup"][i]["id_card_player"]);

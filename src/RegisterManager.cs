@@ -34,9 +34,9 @@ public class RegisterManager : MonoBehaviour
     bool bCpass;
 
     public string UrlCheckVersion;
-    public string URLJsonRegis = "http://game-server.example/api/Post_register/post";
-    public string URLJsonRegis2 = "http://game-server.example/api/post_register_mail/post";
-    public string URLLogin = "http://game-server.example/api/Login/post";
+    public string URLJsonRegis = "https://game-server.example/api/Post_register/post";
+    public string URLJsonRegis2 = "https://game-server.example/api/post_register_mail/post";
+    public string URLLogin = "https://game-server.example/api/Login/post";
 
     IEnumerator Start()
     {  

@@ -43,7 +43,7 @@ public class UserAccount
     //data user account
     public string Username;
     public string Email;
-    public string Password;
+    [NonSerialized] public string Password; // held for the session only, never written to the account file
     public string Picture;
     public int Version;
 

@@ -263,6 +263,8 @@ public class TrainingManager : MonoBehaviour {
         if (remove)
         {
             removeDataMapBuilding();
+            remove = false;
+            removebut.color = Color.black;
         }else
         {
             SaveMapDataBuilding();
@@ -454,6 +456,7 @@ public class TrainingManager : MonoBehaviour {
         else
         {
             Debug.Log("WWW Error: " + www.error);
+            StartCoroutine(SendRequest3());
         }
     }
 
@@ -730,6 +733,8 @@ public class TrainingManager : MonoBehaviour {
         else
         {
             Debug.Log("WWW Error: " + www.error);
+            blur.SetActive(false);
+            loading.SetActive(false);
         }
     }
 

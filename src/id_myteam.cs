@@ -18,8 +18,8 @@ public class id_myteam : MonoBehaviour {
         leaderboardManager = manager.GetComponent<leaderboard>();
         apiManager = manager.GetComponent<APIMatch>();
 
-        // A listener is added every time the row is enabled and never removed, so a row that is
-        // re-enabled fires klik once per enable.
+        // The listener of an earlier enable is taken off first, so a re-enabled row fires klik once.
+        transform.gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
         transform.gameObject.GetComponent<Button>().onClick.AddListener(() => { klik(id); });
     }
 

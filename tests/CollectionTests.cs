@@ -32,6 +32,18 @@ public class CollectionTests
     }
 
     [Fact]
+    public void AFailedListLoadsTheOthersAndHidesTheLoading()
+    {
+        using (var game = new Game())
+        {
+            File.Delete(Path.Combine(game.ServerDir, "dramelio", "Get_myplayer", "get"));
+            string output = game.Run("wait 4;show Sceneini", "4.MyCollection");
+            Assert.Equal(2, output.Split("RawImage(coach").Length - 1);
+            Assert.Contains("loading (inactive)", output);
+        }
+    }
+
+    [Fact]
     public void CardDetails()
     {
         using (var game = new Game())

@@ -166,6 +166,16 @@ public class MatchTests
     }
 
     [Fact]
+    public void MatchButtonChallengesTheShownPlayerOnce()
+    {
+        using (var game = new Game())
+        {
+            string output = game.Run("wait 1;call leaderboard.GetdataUser_leaderboard;wait 3;call leaderboard.closeLeaderboard;call leaderboard.GetdataUser_leaderboard;wait 3;click buttonMatch;wait 2", "5.Match");
+            Assert.Equal(1, output.Split("post_match/friendly").Length - 1);
+        }
+    }
+
+    [Fact]
     public void OwnRowDisablesTheMatchButton()
     {
         using (var game = new Game())

@@ -8,9 +8,11 @@ public class RegistrationTests
         using (var game = new Game())
         {
             string output = game.Run(Form + "call RegisterManager.Submit PanelSuccess;wait 1;show", "1.Registration");
-            Assert.Contains("POST http://game-server.example/api/Post_register/post | username=bob | email=bob@example.com | passwd=secret | pic=", output);
+            Assert.Contains("POST https://game-server.example/api/Post_register/post | username=bob | email=bob@example.com | passwd=secret | pic=", output);
             Assert.Equal("PanelSuccess", Game.Line(output, "PanelSuccess"));
-            Assert.Contains("\"Username\":\"bob\",\"Email\":\"bob@example.com\"", File.ReadAllText(Path.Combine(game.DataDir, "account", "UA.smpn")));
+            string account = File.ReadAllText(Path.Combine(game.DataDir, "account", "UA.smpn"));
+            Assert.Contains("\"Username\":\"bob\",\"Email\":\"bob@example.com\"", account);
+            Assert.DoesNotContain("secret", account);
             Assert.Contains("\"id_user\":\"7\"", game.Prefs());
         }
     }
@@ -77,7 +79,7 @@ public class RegistrationTests
         {
             game.Reply("api/Login/post", "{\"kode\":\"1\",\"id_user\":\"42\",\"how_to\":true}");
             string output = game.Run("type InputName bob;type InputPassword secret;call RegisterManager.Login;wait 0.5;show;wait 1;show", "1.Registration");
-            Assert.Contains("POST http://game-server.example/api/Login/post | username=bob | passwd=secret", output);
+            Assert.Contains("POST https://game-server.example/api/Login/post | username=bob | passwd=secret", output);
             string first = output.Substring(0, output.LastIndexOf("\nscene "));
             Assert.Contains("scene 1.Registration", first);
             Assert.Contains("Form (inactive)", first);
@@ -110,8 +112,8 @@ public class RegistrationTests
             game.Account = "Ana,ana@example.com";
             string output = game.Run("wait 0.1;call RegisterManager.SignGoogle PanelGoogle;wait 0.1;show PanelGoogle;wait 3;show", "1.Registration");
             Assert.Contains("PanelGoogle (inactive)", output);
-            Assert.Contains("POST http://game-server.example/api/post_register_mail/post | username=Ana | email=ana@example.com | passwd=Ana | pic=https://accounts.example/photo/Ana.png", output);
-            Assert.Contains("POST http://game-server.example/api/Login/post | username=Ana | passwd=Ana", output);
+            Assert.Contains("POST https://game-server.example/api/post_register_mail/post | username=Ana | email=ana@example.com | passwd=Ana | pic=https://accounts.example/photo/Ana.png", output);
+            Assert.Contains("POST https://game-server.example/api/Login/post | username=Ana | passwd=Ana", output);
             Assert.Contains("\"Username\":\"Ana\"", File.ReadAllText(Path.Combine(game.DataDir, "account", "UA.smpn")));
             Assert.Contains("scene 2.MainMenu", output);
         }

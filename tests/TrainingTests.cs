@@ -48,13 +48,32 @@ public class TrainingTests
     {
         using (var game = new Game())
         {
-            string output = game.Run("wait 3;call TrainingManager.removebuilding;call TrainingManager.training4;show Sceneini;call TrainingManager.SubmitUpdateDataMapBuilding", "8.Training");
+            File.WriteAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"), "{\"building2\":\"Shooting Park\"}");
+            string output = game.Run("wait 3;call TrainingManager.removebuilding;call TrainingManager.training4;show Sceneini;call TrainingManager.SubmitUpdateDataMapBuilding;" +
+                "wait 1;call TrainingManager.training2;show Sceneini", "8.Training");
             string shown = Game.Shows(output)[1];
             Assert.Contains("removebut Image(none, red)", shown);
             Assert.Equal("buildbutton4", Game.Line(shown, "buildbutton4"));
             Assert.Contains("MIDM (inactive)", shown);
             Assert.Contains("\"building4\":\"\"", game.Prefs());
             Assert.Contains("POST http://game.example/api/post_building_location/delete | id_user= | id_lokasi=4", output);
+            string after = Game.Shows(output)[2];
+            Assert.Contains("removebut Image(none, black)", after);
+            Assert.Contains("UPR Image(Shooting Park)", after);
+            Assert.Contains("\"building2\":\"Shooting Park\"", game.Prefs());
+        }
+    }
+
+    [Fact]
+    public void AFailedPlayerListStillLoadsTheBuildings()
+    {
+        using (var game = new Game())
+        {
+            File.Delete(Path.Combine(game.ServerDir, "api", "Post_training", "get_player"));
+            string output = game.Run("wait 4;show Sceneini", "8.Training");
+            Assert.Contains("POST http://game.example/api/Get_mybuilding/get", output);
+            Assert.Contains("loading (inactive)", output);
+            Assert.Contains("blur (inactive)", output);
         }
     }
 

@@ -184,6 +184,10 @@ namespace UnityEngine
             Advance(co);
             return co;
         }
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine co in coroutines.Where(c => c.owner == owner).ToList()) { co.done = true; coroutines.Remove(co); }
+        }
         static void Advance(Coroutine co)
         {
             bool more;

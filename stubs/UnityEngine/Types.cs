@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
@@ -106,6 +107,8 @@ namespace UnityEngine
         public static void Tap() { tapped = true; }
         internal static void EndFrame() { held.Clear(); tapped = false; }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        /// <summary>A key is held for one frame at a time, so it goes down in every frame it is held.</summary>
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && tapped; }
     }
 
@@ -183,7 +186,12 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        /// <summary>Public fields, less those marked [NonSerialized], as the engine's serializer takes them.</summary>
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { t => { foreach (var p in t.Properties.Where(p => p.AttributeProvider is FieldInfo f && f.IsDefined(typeof(NonSerializedAttribute))).ToList()) t.Properties.Remove(p); } } }
+        };
         public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
     }

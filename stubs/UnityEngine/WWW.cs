@@ -1,7 +1,7 @@
 // Stand-in for the game engine's web requests (UnityEngine.WWW, WWWForm) and, behind them, the game
-// server: http://ANY-HOST/PATH?QUERY is answered with the file GAME_SERVER_DIR/PATH (host and query
-// dropped, a trailing '/' dropped), for GET and POST alike. Each request is printed as the server's
-// log: method, address and form fields.
+// server: http://ANY-HOST/PATH?QUERY (or https://) is answered with the file GAME_SERVER_DIR/PATH
+// (host and query dropped, a trailing '/' dropped), for GET and POST alike. Each request is printed as
+// the server's log: method, address and form fields.
 using System;
 using System.Collections.Generic;
 using System.IO;
