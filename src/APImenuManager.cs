@@ -156,7 +156,6 @@ public class APImenuManager : MonoBehaviour {
 				string skill = N ["user" ] [0] ["skill"];
 				string defend = N["user" ] [0] ["defend"];
 				string strength = N ["user" ] [0] ["strength"];
-				// Each field is read under its own key.
 				string winhome = N  ["result_home" ] [0] ["winhome"];
 				string drawhome = N  ["result_home" ] [0] ["drawhome"];
 				string losehome = N    ["result_home" ] [0] ["losehome"];

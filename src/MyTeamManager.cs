@@ -65,8 +65,8 @@ public class MyTeamManager : MonoBehaviour {
 			pic.Clear();
 
 			for (int i = 0; i < z; i++) {
-				id_card_player.Add((string)N["mylineup"][i]["id_card_player"]);
-				pic.Add((string)N["mylineup"][i]["pic"]);
+				id_card_player.Add(N["mylineup"][i]["id_card_player"]);
+				pic.Add(N["mylineup"][i]["pic"]);
 			}
 
 			getdatapref ();
@@ -124,8 +124,8 @@ public class MyTeamManager : MonoBehaviour {
 			Debug.Log("WWW Ok!: " + www.text);
 
 			JSONNode N = JSON.Parse(www.text);
-			PlayerPrefs.SetString("coachname", (string)N["coach"]["name"]);
-			string cpic = (string)N["coach"]["pic"];
+			PlayerPrefs.SetString("coachname", N["coach"]["name"]);
+			string cpic = N["coach"]["pic"];
 			if(cpic != null && cpic != string.Empty){
 				int a = cpic.LastIndexOf('/')+1;
 				int b = cpic.Length-a-4;
@@ -136,9 +136,9 @@ public class MyTeamManager : MonoBehaviour {
 				float _Strength = N["coach"]["strength"].AsFloat;
 				float _Skill = N["coach"]["skill"].AsFloat;
 				float _Speed = N["coach"]["speed"].AsFloat;
-				string _NameCoach = (string)N["coach"]["name"];
+				string _NameCoach = N["coach"]["name"];
 				int _IDFormation = N["coach"]["id_m_formation"].AsInt;
-				string _Formation = (string)N["coach"]["formation"];
+				string _Formation = N["coach"]["formation"];
 				string _dat = string.Empty;
 
 				if (formation.text == _Formation) {

@@ -89,7 +89,6 @@ public class MyTeamSetting : MonoBehaviour {
             Dramelio.EPositonPlayer _EPosition = posisi.GetComponent<PositionPlayer>()._PlayerPosition;
             
             posisi.GetComponent<PositionPlayer>().Overall = DramelioStaticFunction.ChangeValue(_EPosition, attk,spd,skill,def,str);
-            int newstat2 = DramelioStaticFunction.ChangeValue(_EPosition,attk,spd,skill,def,str);
             total += DramelioStaticFunction.ChangeValue(_EPosition, attk, spd, skill, def, str);
         }
         _OverallText.text = total.ToString();

@@ -523,9 +523,7 @@ public class TrainingManager : MonoBehaviour {
             v = string.Empty;
         }
 
-        string temp2 = z + y + x + w + v;
-
-        buildingstatustemp = temp2;
+        buildingstatustemp = z + y + x + w + v;
     }
 
     IEnumerator WaitForRequest3(WWW www)

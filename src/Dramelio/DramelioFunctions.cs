@@ -124,149 +124,107 @@ public class DramelioStaticFunction : MonoBehaviour
     /// </summary>
     static int AM (int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.AM,_Attack,_Speed,_Teknik,_Deff,_Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.AM,_Attack,_Speed,_Teknik,_Deff,_Strength);
     }
 
     static int CB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.CB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.CB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int CDM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.CDM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.CDM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int CF(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.CF, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.CF, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int CM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.CM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.CM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int DM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.DM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.DM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int GK(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.GK, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.GK, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LCB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LCB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LCB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LCF(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LCF, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LCF, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LCM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LCM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LCM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LW(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LW, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LW, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int LWB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.LWB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.LWB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RCB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RCB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RCB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RCF(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RCF, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RCF, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RCM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RCM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RCM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RM(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RM, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RM, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RW(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RW, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RW, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     static int RWB(int _Attack, int _Speed, int _Teknik, int _Deff, int _Strength)
     {
-        int _overAllPosition = 0;
-        _overAllPosition = ChangeValue(Dramelio.EPositonPlayer.RWB, _Attack, _Speed, _Teknik, _Deff, _Strength);
-        return _overAllPosition;
+        return ChangeValue(Dramelio.EPositonPlayer.RWB, _Attack, _Speed, _Teknik, _Deff, _Strength);
     }
 
     
