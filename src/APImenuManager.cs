@@ -151,7 +151,7 @@ public class APImenuManager : MonoBehaviour {
 				string overall = N ["user" ] [0] ["overall"];
 				string grade = N["user" ] [0]["grade"];
 				string rate = N["user" ] [0]["rate"];
-				string attact = N  ["user" ] [0] ["attack"];
+				string attack = N  ["user" ] [0] ["attack"];
 				string speed = N  ["user" ] [0] ["speed"];
 				string skill = N ["user" ] [0] ["skill"];
 				string defend = N["user" ] [0] ["defend"];
@@ -171,7 +171,7 @@ public class APImenuManager : MonoBehaviour {
 				txt_overall.text = overall;
 				txt_grade.text = grade;
 				txt_rate.text = rate;
-				txt_atk.text = attact;
+				txt_atk.text = attack;
 				txt_skl.text = skill;
 				txt_spd.text = speed;
 				txt_def.text = defend;

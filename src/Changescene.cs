@@ -7,12 +7,12 @@ public class Changescene : MonoBehaviour {
     public GameObject uiExit;
 
     private AsyncOperation async;
-    string lastScene, thiScene;
+    string lastScene, thisScene;
     void Start()
     {
         lastScene  = PlayerPrefs.GetString("lastscene");
-        thiScene   = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-        print(lastScene + " Masuk Scene:" + thiScene);
+        thisScene   = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+        print(lastScene + " Masuk Scene:" + thisScene);
     }      
     void Update()
     {
@@ -49,14 +49,14 @@ public class Changescene : MonoBehaviour {
                 LoadingScene.SetActive(true);
             }
             UnityEngine.SceneManagement.SceneManager.LoadScene(nameScene);
-            PlayerPrefs.SetString("lastscene",thiScene);
+            PlayerPrefs.SetString("lastscene",thisScene);
         }else{
             if (LoadingScene != null)
             {
                 LoadingScene.SetActive(true);
             }
             UnityEngine.SceneManagement.SceneManager.LoadScene(nameScene);
-            PlayerPrefs.SetString("lastscene",thiScene);
+            PlayerPrefs.SetString("lastscene",thisScene);
         }
     }           
     #endregion

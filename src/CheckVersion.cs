@@ -42,14 +42,14 @@ public class CheckVersion : MonoBehaviour
             if(kode == "sukses")
             {
                 string localversion = Application.version;
-                string mianversion = N["version"]["code"];
+                string serverversion = N["version"]["code"];
 
                 mVersion.text = localversion;
-                Debug.Log(localversion + " | " + mianversion);
+                Debug.Log(localversion + " | " + serverversion);
 
                 // This is an exact string compare, not an ordering, so any difference (older,
                 // newer, or just different formatting) shows the update screen.
-                if(localversion != mianversion)
+                if(localversion != serverversion)
                 {
                     UIUpdate.SetActive(true);
                 }

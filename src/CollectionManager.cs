@@ -548,14 +548,14 @@ public class CollectionManager : MonoBehaviour {
 
 	//button
 	public void detailbut1(int i){
-		int k = pic[i].LastIndexOf ('/')+1;
-		int l = pic[i].Length -k-4;
+		int startIndex = pic[i].LastIndexOf ('/')+1;
+		int newlength = pic[i].Length -startIndex-4;
 
 		blur.SetActive (true);
 		LeanTween.scale(paneldetail,new Vector3(1f,1f,1f),0.5f).setEase(LeanTweenType.easeOutElastic).setDelay(0.1f);
 
-		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +pic[i].Substring(k,l)+".jpg");
-		playerpic = "/mycollection/"+pic[i].Substring(k,l)+".jpg";
+		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +pic[i].Substring(startIndex,newlength)+".jpg");
+		playerpic = "/mycollection/"+pic[i].Substring(startIndex,newlength)+".jpg";
 		playerid = id_card_player[i].ToString();
 		Debug.Log(""+playerid+"");
 
@@ -581,14 +581,14 @@ public class CollectionManager : MonoBehaviour {
 	}
 
 	public void detailcoachbut1(int i){
-		int k = cpic[i].LastIndexOf ('/')+1;
-		int l = cpic[i].Length -k-4;
+		int startIndex = cpic[i].LastIndexOf ('/')+1;
+		int newlength = cpic[i].Length -startIndex-4;
 
 		blur.SetActive (true);
 		LeanTween.scale(panelcoachdetail,new Vector3(1f,1f,1f),0.5f).setEase(LeanTweenType.easeOutElastic).setDelay(0.1f);
 
-		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +cpic[i].Substring(k,l)+".jpg");
-		coachpic = "/mycollection/"+cpic[i].Substring(k,l)+".jpg";
+		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +cpic[i].Substring(startIndex,newlength)+".jpg");
+		coachpic = "/mycollection/"+cpic[i].Substring(startIndex,newlength)+".jpg";
 		Texture2D tex = new Texture2D(8, 8);
 		tex.LoadImage(fileData);
 		imgcoach.texture = tex;
@@ -644,13 +644,13 @@ public class CollectionManager : MonoBehaviour {
 	}
 
 	public void detailbuildingbut(int i){
-		int k = bpic[i].LastIndexOf ('/')+1;
-		int l = bpic[i].Length -k-4;
+		int startIndex = bpic[i].LastIndexOf ('/')+1;
+		int newlength = bpic[i].Length -startIndex-4;
 
 		blur.SetActive (true);
 		LeanTween.scale(panelbuildingdetail,new Vector3(1f,1f,1f),0.5f).setEase(LeanTweenType.easeOutElastic).setDelay(0.1f);
 
-		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +bpic[i].Substring(k,l)+".jpg");
+		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +bpic[i].Substring(startIndex,newlength)+".jpg");
 		Texture2D tex = new Texture2D(8, 8);
 		tex.LoadImage(fileData);
 		imgbuilding.texture = tex;
@@ -701,14 +701,14 @@ public class CollectionManager : MonoBehaviour {
 	}
 
 	public void detailpowerbut(int i){
-		int k = ppic[i].LastIndexOf ('/')+1;
-		int l = ppic[i].Length -k-4;
+		int startIndex = ppic[i].LastIndexOf ('/')+1;
+		int newlength = ppic[i].Length -startIndex-4;
 
 		blur.SetActive (true);
 		LeanTween.scale(panelpowerdetail,new Vector3(1f,1f,1f),0.5f).setEase(LeanTweenType.easeOutElastic).setDelay(0.1f);
 
-		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +ppic[i].Substring(k,l)+".jpg");
-		powerpic = "/mycollection/"+ppic[i].Substring(k,l)+".jpg";
+		byte[] fileData = File.ReadAllBytes(Application.persistentDataPath+"/mycollection/" +ppic[i].Substring(startIndex,newlength)+".jpg");
+		powerpic = "/mycollection/"+ppic[i].Substring(startIndex,newlength)+".jpg";
 		Texture2D tex = new Texture2D(8, 8);
 		tex.LoadImage(fileData);
 		imgpower.texture = tex;

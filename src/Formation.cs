@@ -21,11 +21,11 @@ public class Formation : MonoBehaviour {
 
     void Start()
     {
-        // Must run before yolo, since yolo reads which formation object is active and
-        // lastformation is what activates it.
+        // Must run before SetPositionNames, since that reads which formation object is active,
+        // and lastformation is what activates it.
         lastformation();
         pos = GameObject.Find(gameObject.name + "mt").transform;
-        yolo();
+        SetPositionNames();
     }
 
     void LateUpdate()
@@ -52,7 +52,7 @@ public class Formation : MonoBehaviour {
             GameObject.Find("txt_formation_info").GetComponent<Text>().text = players[i].name;
             players[i].SetActive(true);
 
-            yolo();
+            SetPositionNames();
             submits.SetActive(true);
         }
         MyTeamSetting.Instance.SetPlayerOverall();
@@ -68,7 +68,7 @@ public class Formation : MonoBehaviour {
             GameObject.Find("txt_formation_info").GetComponent<Text>().text = players[i].name;
             players[i].SetActive(true);
 
-            yolo();
+            SetPositionNames();
             submits.SetActive(true);
         }
         MyTeamSetting.Instance.SetPlayerOverall();
@@ -79,7 +79,7 @@ public class Formation : MonoBehaviour {
     /// Sets the eleven position labels and saves the formation code "1" to "5" for the first active
     /// object in players; it expects players to have at least five entries and namaposisi eleven.
     /// </summary>
-    void yolo()
+    void SetPositionNames()
     {
         if (players[0].activeSelf)
         {

@@ -127,9 +127,9 @@ public class MyTeamManager : MonoBehaviour {
 			PlayerPrefs.SetString("coachname", N["coach"]["name"]);
 			string cpic = N["coach"]["pic"];
 			if(cpic != null && cpic != string.Empty){
-				int a = cpic.LastIndexOf('/')+1;
-				int b = cpic.Length-a-4;
-				string coachpic = "/mycollection/"+cpic.Substring(a,b)+".jpg";
+				int startIndex = cpic.LastIndexOf('/')+1;
+				int newlength = cpic.Length-startIndex-4;
+				string coachpic = "/mycollection/"+cpic.Substring(startIndex,newlength)+".jpg";
 				int _IDCoach = N["coach"]["id_card_coach"].AsInt;
 				float _Attack = N["coach"]["attack"].AsFloat;
 				float _Deff = N["coach"]["defend"].AsFloat;
@@ -348,9 +348,9 @@ public class MyTeamManager : MonoBehaviour {
 
 	public void getdatapref(){
 		for (int a = 0; a < z; a++) {
-			int a1 = pic [a].LastIndexOf ('/') + 1;
-			int b1 = pic [a].Length - a1 - 4;
-			PlayerPrefs.SetString ("playerpic" + (a + 1), "/mycollection/" + pic [a].Substring (a1, b1) + ".jpg");
+			int startIndex = pic [a].LastIndexOf ('/') + 1;
+			int newlength = pic [a].Length - startIndex - 4;
+			PlayerPrefs.SetString ("playerpic" + (a + 1), "/mycollection/" + pic [a].Substring (startIndex, newlength) + ".jpg");
 			PlayerPrefs.SetString ("playerid" + (a + 1), id_card_player [a]);
 		}
 		if(PlayerPrefs.HasKey("power")){

@@ -466,64 +466,64 @@ public class TrainingManager : MonoBehaviour {
 
     private void getstatbulding(int i)
     {
-        int a = int.Parse(battack[i].ToString());
-        int b = int.Parse(bspeed[i].ToString());
-        int c = int.Parse(bskill[i].ToString());
-        int d = int.Parse(bdefend[i].ToString());
-        int e = int.Parse(bstrength[i].ToString());
+        int attack = int.Parse(battack[i].ToString());
+        int speed = int.Parse(bspeed[i].ToString());
+        int skill = int.Parse(bskill[i].ToString());
+        int defend = int.Parse(bdefend[i].ToString());
+        int strength = int.Parse(bstrength[i].ToString());
 
 
-        string z;
-        if (a > 0)
+        string isi1;
+        if (attack > 0)
         {
-            z = " +" + a + " " + "ATK";
+            isi1 = " +" + attack + " " + "ATK";
         }
         else
         {
-            z = string.Empty;
+            isi1 = string.Empty;
         }
 
-        string y;
-        if (b > 0)
+        string isi2;
+        if (speed > 0)
         {
-            y = " +" + b + " " + "SPD";
+            isi2 = " +" + speed + " " + "SPD";
         }
         else
         {
-            y = string.Empty;
+            isi2 = string.Empty;
         }
 
-        string x;
-        if (c > 0)
+        string isi3;
+        if (skill > 0)
         {
-            x = " +" + c + " " + "SKL";
+            isi3 = " +" + skill + " " + "SKL";
         }
         else
         {
-            x = string.Empty;
+            isi3 = string.Empty;
         }
 
-        string w;
-        if (d > 0)
+        string isi4;
+        if (defend > 0)
         {
-            w = " +" + d + " " + "DEF";
+            isi4 = " +" + defend + " " + "DEF";
         }
         else
         {
-            w = string.Empty;
+            isi4 = string.Empty;
         }
 
-        string v;
-        if (e > 0)
+        string isi5;
+        if (strength > 0)
         {
-            v = " +" + e + " " + "STR";
+            isi5 = " +" + strength + " " + "STR";
         }
         else
         {
-            v = string.Empty;
+            isi5 = string.Empty;
         }
 
-        buildingstatustemp = z + y + x + w + v;
+        buildingstatustemp = isi1 + isi2 + isi3 + isi4 + isi5;
     }
 
     IEnumerator WaitForRequest3(WWW www)
